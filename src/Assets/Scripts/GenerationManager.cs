@@ -210,7 +210,7 @@ public class GenerationManager : MonoBehaviour {
                         item.gameObject.GetComponent<BoxCollider>().size *= 2;
                         locY = item.position.y + 0.75f;
             
-                        if( ObjectsUtil.getCoinSize(item.gameObject) == COIN_SIZE.BIG ) {
+                        if( ObjectsUtil.getCoinSize(item.gameObject) == ObjectsUtil.COIN_SIZE_BIG ) {
                             locY += 0.5f;
                         }
             
@@ -489,7 +489,7 @@ public class GenerationManager : MonoBehaviour {
                         item.gameObject.GetComponent<BoxCollider>().size *= 2;
                         locY = item.position.y + 0.75f;
             
-                        if( ObjectsUtil.getCoinSize(item.gameObject) == COIN_SIZE.BIG ) {
+                        if( ObjectsUtil.getCoinSize(item.gameObject) == ObjectsUtil.COIN_SIZE_BIG ) {
                             locY += 0.5f;
                         }
                     } else if(item.gameObject.tag == "General Obstacle") {

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Reflection;
+using OG;
 using OG.Audio;
 
 public class MenuManager : MonoBehaviour {

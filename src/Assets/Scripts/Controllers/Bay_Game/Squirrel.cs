@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class Squirrel : MonoBehaviour {
+	
+	public float runSideStartZ;
+	public float runSideEndZ;
+}

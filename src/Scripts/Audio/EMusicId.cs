@@ -1,0 +1,8 @@
+namespace OG.Audio
+{
+    public enum EMusicId
+    {
+        None, FrontEnd, InGame,
+        Max
+    }
+}
