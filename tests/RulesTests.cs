@@ -1,19 +1,10 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class RulesTests
+public class RulesTests : GameTest
 {
-	public RulesTests()
-	{
-		Engine.Reset();
-		Engine.echo = false;
-		PlayerPrefs.file = Path.Combine(Path.GetTempPath(), "rules-" + System.Guid.NewGuid() + ".prefs");
-		PlayerPrefs.Reload();
-	}
-
 	[Fact]
 	public void EasingCurvesByNumberAndName()
 	{

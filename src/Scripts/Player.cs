@@ -5,6 +5,8 @@ public class Player : MonoBehaviour {
     public static bool oneButtonMode;
     public static bool accelerometer;
     public static float rotationMultiplier = 1;
+    public GameObject questNotification;
+    public GameObject speechBubble;
 
     public static void ChangeCharacter(string name) {
     }

@@ -91,6 +91,7 @@ public class GenerationManager : MonoBehaviour {
         generateSpecials = false;
         
         LoadWaves();
+        ObjectsUtil.Start();
     }
 
     string SelectRoadsideObject()
