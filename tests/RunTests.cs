@@ -59,6 +59,7 @@ public class RunTests : GameTest
 	[Fact]
 	public void EveryThirtySecondsAZoneIsChosenAnnouncedAndTheRoadReskinned()
 	{
+		Save.getInstance().setGodMode(true);
 		StartRun();
 		Do("wait 30.1");
 		string zone = EnvironmentManager.zone;

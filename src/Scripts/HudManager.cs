@@ -258,6 +258,8 @@ public static AudioSource vehicleSound;
     }
 
     void GoOutOfGame() {
+        Save.getInstance().setTotalCoins((int)totalCoins);
+        Save.getInstance().save();
 
         menuManager.SetActive(true);
         gameSpeed = 0;

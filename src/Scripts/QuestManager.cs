@@ -73,6 +73,15 @@ public class QuestManager
         }
     }
 
+    // the current quest is done: saved, and the next one becomes current
+    public void CompleteQuest()
+    {
+        Save save = Save.getInstance();
+        save.setQuestCompleted(currentQuest.setterNumber, currentQuest.questNumber);
+        save.save();
+        Reset();
+    }
+
     // a new run's quest state
     public void Reset()
     {
