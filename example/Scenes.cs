@@ -65,7 +65,7 @@ namespace Example
 			generation.specialObjParent = Obj("Special Objects", null, V(0, 0, 0));
 			generation.roadsideObjParent = Obj("Roadside Objects", null, V(0, 0, 0));
 			generation.obstacle = Engine.Prefab(Prefab("Roadside Object", "lampost"));
-			generation.parkObject = Engine.Prefab(Scrolling(Prefab("Park Object", "ball")));
+			generation.parkObject = Engine.Prefab(Prefab("Park Object", "ball"));
 			generation.rainbowObject = Engine.Prefab(Prefab("Rainbow Object", "rainbow_cloud"));
 			generation.rainbowParticles = Obj("Rainbow Particles", null, V(40, 5, -3));
 			generation.rainbowParticles.AddComponent<ParticleSystem>();
@@ -75,7 +75,7 @@ namespace Example
 			generation.tyre.AddComponent<Tyre>();
 			generation.squirrel = Scrolling(Prefab("Squirrel", "squirrel", "General Obstacle"));
 			generation.squirrel.AddComponent<Squirrel>();
-			generation.coinBig = Engine.Prefab(Scrolling(Prefab("Coin", "coin", "Coin", 0.06f)));
+			generation.coinBig = Engine.Prefab(Prefab("Coin", "coin", "Coin", 0.06f));
 			generation.coin = coin;
 			generation.fence = Engine.Prefab(Scrolling(Prefab("Fence", "fence", "General Obstacle")));
 			generation.manhole = Engine.Prefab(Prefab("Manhole", "manhole"));

@@ -121,7 +121,6 @@ namespace UnityEngine
 	{
 		public Vector3 center, extents;
 		public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size / 2; }
-		public Vector3 size { get { return extents * 2; } }
 		public bool Intersects(Bounds o)
 		{
 			return Math.Abs(center.x - o.center.x) <= extents.x + o.extents.x

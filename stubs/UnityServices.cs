@@ -120,8 +120,6 @@ namespace UnityEngine
 		// forgets what is in memory: the next use reads the file again, as a new start of the player
 		public static void Reload() { values = null; }
 
-		public static bool HasKey(string key) { return Values().ContainsKey(key); }
-		public static void DeleteAll() { Values().Clear(); }
 		public static float GetFloat(string key, float defaultValue)
 		{
 			string v;

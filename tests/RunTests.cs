@@ -62,6 +62,7 @@ public class RunTests : GameTest
 		Save.getInstance().setGodMode(true);
 		StartRun();
 		Do("wait 30.1");
+		Assert.NotEmpty(All("Roadside Object(Clone)"));
 		string zone = EnvironmentManager.zone;
 		Assert.Contains(zone, new[] { "street", "park", "industrial" });
 		Assert.Equal(zone, SpriteOf("Zone Note"));
@@ -74,6 +75,7 @@ public class RunTests : GameTest
 		Do("wait 4");
 		Assert.Contains(All("Wall Surface"), wall => wall.GetComponent<tk2dSprite>().GetCurrentSpriteDef().name.StartsWith("park"));
 		Assert.Contains(All("Building Side"), side => side.GetComponent<tk2dSprite>().GetCurrentSpriteDef().name == "wall_blank");
+		Assert.NotEmpty(All("Park Object(Clone)"));
 		EnvironmentManager.zone = "rainbow";
 		Do("wait 1.6");
 		Assert.True(Active("Rainbow Particles"));
