@@ -11,6 +11,7 @@ public class RunTests : GameTest
 	{
 		StartRun("lulu");
 		Assert.Equal("Lulu", HudManager.playerName);
+		Assert.Equal("Lulu", SpriteOf("Player"));
 		Assert.True(Logged("[sound] AE_Bike (looping)"));
 		Assert.True(Logged("[sound] InGame (looping)"));
 		Assert.False(HudManager.gameOver);
