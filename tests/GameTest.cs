@@ -15,10 +15,16 @@ public abstract class GameTest
 
 	protected GameTest()
 	{
-		RestoreStatics();
 		PlayerPrefs.file = Path.Combine(Path.GetTempPath(), "roller-test-" + Guid.NewGuid() + ".prefs");
-		PlayerPrefs.Reload();
 		UnityEngine.Random.source = new System.Random(7);
+		NewStart();
+	}
+
+	// the scripts' statics as at load, the save read again from its file, the host set up anew
+	static void NewStart()
+	{
+		RestoreStatics();
+		PlayerPrefs.Reload();
 		Host.Setup(false);
 		Engine.echo = false;
 	}
@@ -74,10 +80,7 @@ public abstract class GameTest
 	// a new start of the program on the same save
 	protected void Restart(string scene)
 	{
-		RestoreStatics();
-		PlayerPrefs.Reload();
-		Host.Setup(false);
-		Engine.echo = false;
+		NewStart();
 		Start(scene);
 	}
 }

@@ -37,8 +37,9 @@ public class Save
     public float getSfxVolume() { return PlayerPrefs.GetFloat("FXVolume", 1); }
     public void setSfxVolume(float volume) { PlayerPrefs.SetFloat("FXVolume", volume); }
 
-    public bool isQuestCompleted(int setter, int quest) { return GetBool("Quest" + setter + "_" + quest); }
-    public void setQuestCompleted(int setter, int quest) { SetBool("Quest" + setter + "_" + quest, true); }
+    string QuestKey(int setter, int quest) { return "Quest" + setter + "_" + quest; }
+    public bool isQuestCompleted(int setter, int quest) { return GetBool(QuestKey(setter, quest)); }
+    public void setQuestCompleted(int setter, int quest) { SetBool(QuestKey(setter, quest), true); }
 
     public bool areAllCharactersQuestsCompleted(int setter)
     {
@@ -65,7 +66,7 @@ public class Save
         setTotalCoins(0);
         for (int setter = 0; setter < QUEST_SETTERS; setter++) {
             for (int quest = 0; quest < QUESTS_EACH; quest++) {
-                SetBool("Quest" + setter + "_" + quest, false);
+                SetBool(QuestKey(setter, quest), false);
             }
         }
     }
