@@ -22,7 +22,7 @@ namespace Example
 				if (line.Trim().Length > 0) Console.WriteLine("> " + line.Trim());
 				Host.Execute(line);
 			}
-			Engine.Broadcast("OnApplicationQuit", null);
+			Engine.Quit();
 		}
 	}
 }

@@ -98,6 +98,8 @@ namespace Example
 			hudManager.cashBox = Text("Coins Text", h, V(80, 600, 0));
 			hudManager.questometer = Sprite("Quest Counter", h, V(40, 550, 0), "quest_icon").gameObject;
 			hudManager.questBox = Text("Quest Text", h, V(80, 550, 0));
+			// at the scale HudManager's pulse returns them to
+			hudManager.cashometer.transform.localScale = hudManager.questometer.transform.localScale = V(0.125f, 0.125f, 0.125f);
 			hudManager.questTitleBox = Text("Quest Title", h, V(80, 520, 0));
 			Clickable("Pause Button", h, V(920, 600, 0)).AddComponent<Buttons>().btype = Buttons.ButtonType.pause;
 			Sprite("Left Arrow", h, V(60, 100, 0), "arrow_left").gameObject.AddComponent<Buttons>().btype = Buttons.ButtonType.leftArrow;
@@ -170,13 +172,12 @@ namespace Example
 			menu.backButton3 = Button("back3", r, V(400, 920, 0), menuCamera);
 			menu.musicVol = Obj("Music Volume", r, V(400, 1050, 0)).AddComponent<tk2dUIScrollbar>();
 			menu.sfxVol = Obj("Sound Volume", r, V(400, 1020, 0)).AddComponent<tk2dUIScrollbar>();
-			GameObject clearDataPanel = Obj("Clear Data Panel", r, V(400, 960, 0));
-			menu.clearDataButton = Button("cleardata", clearDataPanel.transform, V(0, 0, 0), menuCamera);
+			menu.clearDataButton = Button("cleardata", r, V(400, 960, 0), menuCamera);
 			menu.clearDataConfirm = Button("confirm", r, V(370, 960, 0), menuCamera);
 			menu.clearDataReject = Button("reject", r, V(430, 960, 0), menuCamera);
 			menu.clearDataConfirm.gameObject.SetActive(false);
 			menu.clearDataReject.gameObject.SetActive(false);
-			ui.clearDataPanel = clearDataPanel;
+			ui.clearDataPanel = menu.clearDataButton.gameObject;
 			ui.godButton = Button("god", r, V(340, 1000, 0), hud);
 			Sprite("Toggle Icon", ui.godButton.transform, V(10, 0, 0), "tick");
 			ui.oneTouchButton = Button("onetouch", r, V(380, 1000, 0), hud);

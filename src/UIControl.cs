@@ -41,6 +41,11 @@ public class UIControl : MonoBehaviour {
         Player.oneButtonMode = save.isOneTouchMode();
         Player.accelerometer = save.isAccelerometerMode();
         FingerPress.modeToggle = save.isControlModeA();
+
+        accelButton.GetComponent<tk2dSprite>().FlipX = Player.accelerometer;
+        godButton.gameObject.transform.FindChild("Toggle Icon").gameObject.SetActive(HudManager.godMode);
+        modeTogglerButton.GetComponentInChildren<tk2dTextMesh>().text = FingerPress.modeToggle ? "Control Mode A" : "Control Mode B";
+        modeTogglerButton.GetComponentInChildren<tk2dTextMesh>().Commit();
     }
 
     void Start() {
@@ -50,9 +55,6 @@ public class UIControl : MonoBehaviour {
         pauseMenu.SetActive(false);
 
         SetButtons();
-
-        accelButton.GetComponent<tk2dSprite>().FlipX = Player.accelerometer;
-        godButton.gameObject.transform.FindChild("Toggle Icon").gameObject.SetActive(HudManager.godMode);
     }
 
     public void buttonPressed(SimpleButton sender) {

@@ -25,7 +25,7 @@ namespace UnityEngine
 
 	public static class Gizmos
 	{
-		public static void DrawWireCube(Vector3 center, Vector3 size) { }
+		public static void DrawWireCube(Vector3 center, Vector3 size) { Engine.Print("[gizmo] wire cube centre " + center + " size " + size); }
 	}
 
 	public static class LayerMask
@@ -178,7 +178,7 @@ namespace UnityEngine
 		public static bool pause;
 	}
 
-	// plays for its clip's length unless looping; each start is printed
+	// plays for its clip's length unless looping; each start is printed unless the listener is paused (muted)
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
@@ -193,7 +193,7 @@ namespace UnityEngine
 		{
 			if (clip == null) return;
 			endsAt = Time.time + clip.length;
-			Engine.Print("[sound] " + clip.name + (loop ? " (looping)" : ""));
+			if (!AudioListener.pause) Engine.Print("[sound] " + clip.name + (loop ? " (looping)" : ""));
 		}
 
 		public void Stop() { endsAt = -1; }

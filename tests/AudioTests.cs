@@ -27,7 +27,11 @@ public class AudioTests : GameTest
 		sound.FXVolume = 3;
 		Assert.Equal(1, sound.FXVolume);
 		sound.ToggleMute();
-		Assert.True(AudioListener.pause);
+		sound.Play(EAudioEvent.AE_Jump, 1);
+		Assert.False(Logged("[sound] AE_Jump"));
+		sound.ToggleMute();
+		sound.Play(EAudioEvent.AE_Jump, 1);
+		Assert.True(Logged("[sound] AE_Jump"));
 	}
 
 	[Fact]

@@ -77,9 +77,10 @@ public abstract class GameTest
 		Do("wait 0.5", "click go", "wait 2.1", "click " + character, "wait 3.6");
 	}
 
-	// a new start of the program on the same save
+	// the program quits, and starts anew on the same save
 	protected void Restart(string scene)
 	{
+		Engine.Quit();
 		NewStart();
 		Start(scene);
 	}

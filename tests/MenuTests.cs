@@ -52,10 +52,12 @@ public class MenuTests : GameTest
 		Save.getInstance().setQuestCompleted(0, 0);
 		Start("roller");
 		Do("wait 0.5", "click options", "wait 2.1", "slide Music Volume 0.3", "slide Sound Volume 0.6", "wait 0.1");
+		Restart("roller");
+		Do("wait 0.1");
 		Assert.Equal(0.3f, SoundManager.Instance.MusicVolume);
 		Assert.Equal(0.6f, SoundManager.Instance.FXVolume);
 
-		Do("click cleardata", "wait 0.1");
+		Do("wait 0.4", "click options", "wait 2.1", "click cleardata", "wait 0.1");
 		Assert.True(Active("confirm"));
 		Assert.Equal("confirm", SpriteOf("Options BG"));
 		Do("click reject", "wait 0.1");
@@ -64,7 +66,10 @@ public class MenuTests : GameTest
 
 		Do("click cleardata", "click confirm", "wait 0.1");
 		Assert.Equal("cleared", SpriteOf("Options BG"));
-		Do("click back3", "wait 2.1");
+		Do("click back3", "wait 2.1", "click options", "wait 2.1");
+		Assert.True(Active("cleardata"));
+		Save.getInstance().setTotalCoins(40);
+		Do("click cleardata", "click confirm", "wait 0.1");
 		PlayerPrefs.Reload();
 		Assert.Equal(0, Save.getInstance().getTotalCoins());
 		Assert.False(Save.getInstance().isQuestCompleted(0, 0));
@@ -87,7 +92,12 @@ public class MenuTests : GameTest
 		Assert.True(HudManager.godMode);
 		Assert.True(Player.oneButtonMode);
 		Assert.True(FingerPress.modeToggle);
+		Assert.Equal("Control Mode A", TextOf("Mode Text"));
 		Assert.False(Player.accelerometer);
+
+		Do("wait 0.4", "click options", "wait 2.1", "click cleardata", "click confirm", "wait 0.1");
+		Assert.False(Active("Toggle Icon"));
+		Assert.Equal("Control Mode B", TextOf("Mode Text"));
 	}
 
 	[Fact]
@@ -105,7 +115,7 @@ public class MenuTests : GameTest
 		Assert.Equal("sonia0", SpriteOf("Sonia Bar"));
 		Assert.Equal("farm_progress_2", SpriteOf("Farm"));
 		Assert.Equal("Total coins: 300 coins", TextOf("Text"));
-		Assert.True(Named("Rewards Cashometer").transform.FindChild("Bar").GetComponent<tk2dSprite>().scale.x < 1);
+		Assert.Equal(0.2f, Named("Rewards Cashometer").transform.FindChild("Bar").GetComponent<tk2dSprite>().scale.x, 3);
 	}
 
 	[Fact]
@@ -146,6 +156,6 @@ public class MenuTests : GameTest
 	{
 		Start("roller");
 		Do("wait 0.1", "send Game Camera OnDrawGizmos");
-		Assert.False(Logged("Error"));
+		Assert.True(Logged("[gizmo] wire cube centre (490, 310, 0) size (960, 640, 1)"));
 	}
 }

@@ -89,7 +89,7 @@ public class PlayerTests : GameTest
 		Assert.Equal(1, HudManager.coinAmount);
 		Assert.True(Logged("[sound] AE_Coin"));
 		Assert.Equal("1", TextOf("Coins Text"));
-		Assert.True(Named("Coin Counter").transform.localScale.x < 1);
+		Assert.InRange(Named("Coin Counter").transform.localScale.x, 0.125f, 0.15f);
 		Assert.Equal(pooled, Named("Shadows").transform.childCount);
 		Assert.Null(GameObject.Find("Test Coin"));
 		Put("Coin", 0.06f);
@@ -97,8 +97,9 @@ public class PlayerTests : GameTest
 		Assert.Equal(6, HudManager.coinAmount);
 		Assert.True(Logged("[sound] AE_BigCoin"));
 
-		HudManager.coinAmount = 101;
+		HudManager.coinAmount = 100;
 		Do("wait 0.1");
+		Assert.Equal("100", TextOf("Coins Text"));
 		Assert.Equal(200, HudManager.numOfCoinsToMoveUp);
 		Assert.NotNull(GameObject.Find("Level Up Effect(Clone)"));
 	}

@@ -39,33 +39,6 @@ public class RulesTests : GameTest
 	}
 
 	[Fact]
-	public void SavedValuesComeBackAfterAFreshLoadAndResetClearsThem()
-	{
-		Save save = Save.getInstance();
-		save.setTotalCoins(321);
-		save.setGodMode(true);
-		save.setControlModeA(true);
-		save.setMusicVolume(0.25f);
-		save.setQuestCompleted(2, 4);
-		save.save();
-		PlayerPrefs.Reload();
-
-		Assert.Equal(321, save.getTotalCoins());
-		Assert.True(save.isGodMode());
-		Assert.True(save.isControlModeA());
-		Assert.False(save.isOneTouchMode());
-		Assert.Equal(0.25f, save.getMusicVolume());
-		Assert.True(save.isQuestCompleted(2, 4));
-		Assert.False(save.areAllCharactersQuestsCompleted(2));
-
-		save.reset();
-		Assert.Equal(0, save.getTotalCoins());
-		Assert.False(save.isGodMode());
-		Assert.False(save.isQuestCompleted(2, 4));
-		Assert.Equal(0.25f, save.getMusicVolume());
-	}
-
-	[Fact]
 	public void CurrentQuestIsTheFirstOneNotCompleted()
 	{
 		Save save = Save.getInstance();

@@ -38,11 +38,30 @@ public class RunTests : GameTest
 		Assert.Equal(0.6f, special.GetComponent<tk2dSprite>().scale.x, 3);
 		string obstacle = wave.transform.FindChild("Static Obstacle").GetComponent<tk2dSprite>().GetCurrentSpriteDef().name;
 		Assert.Contains(obstacle, new[] { "cone2", "bin1" });
+		ShadowsStandUnderTheirItemsOnTheRoad(wave.transform);
+
+		EnvironmentManager.zone = "rainbow";
+		Do("wait 0.5");
+		ShadowsStandUnderTheirItemsOnTheRoad(Engine.objects.Find(go => go.name.StartsWith("Bonus")).transform);
+		EnvironmentManager.zone = "street";
 
 		Do("key O", "wait 0.1", "key T", "wait 0.1", "key S", "wait 0.1", "key C", "wait 0.1");
 		foreach (string name in new[] { "Fence(Clone)", "Tyre(Clone)", "Squirrel(Clone)", "Manhole(Clone)" })
 			Assert.Single(All(name));
 		Assert.Contains(All("Squirrel(Clone)")[0].GetComponent<Squirrel>().runSideEndZ, new[] { GenerationManager.curbL, GenerationManager.curbR });
+	}
+
+	static void ShadowsStandUnderTheirItemsOnTheRoad(Transform wave)
+	{
+		int onRoad = 0;
+		foreach (Shadow shadow in wave.GetComponentsInChildren<Shadow>())
+		{
+			float z = shadow.transform.parent.position.z;
+			if (z < GenerationManager.horizontalMin || z > GenerationManager.horizontalMax) continue;
+			Assert.Equal(z, shadow.transform.position.z, 3);
+			onRoad++;
+		}
+		Assert.True(onRoad > 3);
 	}
 
 	[Fact]

@@ -233,6 +233,7 @@ public static AudioSource vehicleSound;
                 effect.AddComponent<ObjectScroller>();
             }
             CoinTrackingUI();
+            yMod = yModifier;
         }
     }
 

@@ -31,9 +31,13 @@ public class Player : MonoBehaviour {
         return t.position.z < GenerationManager.horizontalMin || t.position.z > GenerationManager.horizontalMax;
     }
 
-    // the same for an item of a wave, whose z the wave scales by 2.05 right after
+    // the same for an item of a wave, where it ends up: a level wave scales its items' z by 2.05 and moves
+    // by -6.1 right after; the rainbow zone's bonus wave has placed its items already and stays
     public static bool isInCurbZ2(Transform t) {
-        float z = t.parent.position.z + t.localPosition.z * 2.05f;
+        if (EnvironmentManager.zone == "rainbow") {
+            return isInCurbZ(t);
+        }
+        float z = t.parent.position.z + t.localPosition.z * 2.05f - 6.1f;
         return z < GenerationManager.horizontalMin || z > GenerationManager.horizontalMax;
     }
 

@@ -174,7 +174,7 @@ public class MenuManager : MonoBehaviour {
 		}
 		else
 		{
-			percent = raw / total;
+			percent = raw / (total - ProgressManager.GetPreviousCoinTarget ());
 		}
 		
 		cashBar.GetComponent<tk2dSprite>().scale = new Vector3 (percent * cashBarScale, cashBar.GetComponent<tk2dSprite>().scale.y, cashBar.GetComponent<tk2dSprite>().scale.z);		
