@@ -166,7 +166,8 @@ public class MenuManager : MonoBehaviour {
 		int total = ProgressManager.GetNextCoinTarget ();
 		
 		float percent;
-		float raw = s.getTotalCoins () - ProgressManager.GetPreviousCoinTarget ();
+		int previous = ProgressManager.GetPreviousCoinTarget ();
+		float raw = s.getTotalCoins () - previous;
 		
 		if (total == ProgressManager.TARGET_NONE)
 		{
@@ -174,7 +175,7 @@ public class MenuManager : MonoBehaviour {
 		}
 		else
 		{
-			percent = raw / (total - ProgressManager.GetPreviousCoinTarget ());
+			percent = raw / (total - previous);
 		}
 		
 		cashBar.GetComponent<tk2dSprite>().scale = new Vector3 (percent * cashBarScale, cashBar.GetComponent<tk2dSprite>().scale.y, cashBar.GetComponent<tk2dSprite>().scale.z);		
