@@ -11,9 +11,11 @@ public class AudioTests : GameTest
 	[Fact]
 	public void SoundsUseThirtyOnePooledSourcesFreedWhenTheirClipEnds()
 	{
+		new GameObject("Sound Manager", typeof(SoundManager));
 		Start("roller");
 		Do("wait 0.1");
 		SoundManager sound = SoundManager.Instance;
+		Assert.Equal("Sound Manager", sound.name);
 		for (int i = 0; i < 31; i++) Assert.NotNull(sound.Play(EAudioEvent.AE_Coin, 1));
 		Assert.Null(sound.Play(EAudioEvent.AE_Coin, 1));
 		Do("wait 0.6");
@@ -64,6 +66,11 @@ public class AudioTests : GameTest
 		Do("wait 0.3");
 		Assert.Equal("InGame", Music().clip.name);
 		Assert.True(Music().isPlaying);
+		music.StopMusicWithFade();
+		Do("wait 0.6");
+		Assert.False(Music().isPlaying);
+		music.PlayMusic(EMusicId.InGame);
+		music.PlayMusicWithFadeOut(EMusicId.FrontEnd);
 		music.StopMusicWithFade();
 		Do("wait 0.6");
 		Assert.False(Music().isPlaying);

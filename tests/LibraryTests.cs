@@ -19,8 +19,8 @@ public class LibraryTests : GameTest
 		Do("wait 10");
 		Assert.True(Named("Coins").transform.childCount > 0);
 		Do("send Wildcard Generator SpawnGoody 50,1,0", "send Wildcard Generator SpawnBaddy 50,1,2", "send Wildcard Generator SpawnRoadSide 50,1,0");
-		Assert.Contains(SpriteOf("Good Object(Clone)"), new[] { "noola", "myrtle", "sonianerves" });
-		Assert.Contains(SpriteOf("Bad Object(Clone)"), new[] { "councilorcowdrey", "mussutussimus", "stan" });
+		Assert.Contains(SpriteOf("Good Object(Clone)"), new[] { "noola", "myrtle", "sonianerves", "meenameander" });
+		Assert.Contains(SpriteOf("Bad Object(Clone)"), new[] { "councilorcowdrey", "mussutussimus", "stan", "mac" });
 		Assert.Equal(6.5f, Position("Roadside Object(Clone)").z);
 		Assert.Equal(Named("Bad Objects").transform, Named("Bad Object(Clone)").transform.parent);
 

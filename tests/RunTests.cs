@@ -42,13 +42,26 @@ public class RunTests : GameTest
 
 		EnvironmentManager.zone = "rainbow";
 		Do("wait 0.5");
-		ShadowsStandUnderTheirItemsOnTheRoad(Engine.objects.Find(go => go.name.StartsWith("Bonus")).transform);
+		Transform bonus = Engine.objects.Find(go => go.name.StartsWith("Bonus")).transform;
+		ShadowsStandUnderTheirItemsOnTheRoad(bonus);
+		Assert.Equal(0.25f, bonus.FindChild("Ramp").localPosition.y, 3);
 		EnvironmentManager.zone = "street";
 
 		Do("key O", "wait 0.1", "key T", "wait 0.1", "key S", "wait 0.1", "key C", "wait 0.1");
 		foreach (string name in new[] { "Fence(Clone)", "Tyre(Clone)", "Squirrel(Clone)", "Manhole(Clone)" })
 			Assert.Single(All(name));
 		Assert.Contains(All("Squirrel(Clone)")[0].GetComponent<Squirrel>().runSideEndZ, new[] { GenerationManager.curbL, GenerationManager.curbR });
+	}
+
+	[Fact]
+	public void ABonusWaveOutsideTheRainbowZoneIsPlacedAsTheNextWave()
+	{
+		GenerationManager.nextWaveIsBonus = true;
+		StartRun();
+		Do("wait 0.1");
+		GameObject wave = GameObject.FindGameObjectsWithTag("LevelWave")[0];
+		Assert.StartsWith("Bonus", wave.name);
+		ShadowsStandUnderTheirItemsOnTheRoad(wave.transform);
 	}
 
 	static void ShadowsStandUnderTheirItemsOnTheRoad(Transform wave)
@@ -109,6 +122,8 @@ public class RunTests : GameTest
 		int pooled = Named("Shadows").transform.childCount;
 		Do("key O", "wait 0.1");
 		GameObject fence = All("Fence(Clone)")[0];
+		Do("send Fence(Clone) SetButtonAlpha 0.5");
+		Assert.Equal(new Color(1, 1, 1, 0.5f), fence.GetComponent<tk2dSprite>().color);
 		Assert.Equal(pooled - 1, Named("Shadows").transform.childCount);
 		float x = fence.transform.position.x;
 		Do("wait 1");

@@ -331,6 +331,7 @@ public static AudioSource vehicleSound;
             SoundManager.Instance.StopLoopingSound(cashUpSound);
             nextUnlockBar.GetComponent<tk2dSprite>().scale = new Vector3(nextUnlockBarInitialScale, nextUnlockBar.GetComponent<tk2dSprite>().scale.y, nextUnlockBar.GetComponent<tk2dSprite>().scale.z);
             CancelInvoke("UpdateFinalCashometer");
+            return;
         }
         float prevTarget = ProgressManager.MakePreviousCoinTarget((int)nextTarget);
 
@@ -338,7 +339,7 @@ public static AudioSource vehicleSound;
         nextUnlockProgressCurrentPercentage = (float)(currentCoins - prevTarget) / (float)(nextTarget - prevTarget);
 
         int gameTotal = (int)(totalCoins - totalCoinsAtStart);
-        endMesh.text = "This game: " + gameTotal + " " + ((gameTotal == 1) ? "coin" : "coins") + "\nTotal coins: " + (int)nextUnlockProgressCurrentCoins + ((totalCoins == 1) ? " coin" : " coins");
+        endMesh.text = "This game: " + gameTotal + " " + ((gameTotal == 1) ? "coin" : "coins") + "\nTotal coins: " + (int)nextUnlockProgressCurrentCoins + (((int)nextUnlockProgressCurrentCoins == 1) ? " coin" : " coins");
         endMesh.Commit();
 
         nextUnlockBar.GetComponent<tk2dSprite>().scale = new Vector3(nextUnlockProgressCurrentPercentage * nextUnlockBarInitialScale, nextUnlockBar.GetComponent<tk2dSprite>().scale.y, nextUnlockBar.GetComponent<tk2dSprite>().scale.z);

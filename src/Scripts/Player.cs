@@ -31,13 +31,10 @@ public class Player : MonoBehaviour {
         return t.position.z < GenerationManager.horizontalMin || t.position.z > GenerationManager.horizontalMax;
     }
 
-    // the same for an item of a wave, where it ends up: a level wave scales its items' z by 2.05 and moves
-    // by -6.1 right after; the rainbow zone's bonus wave has placed its items already and stays
+    // the same for an item of a wave, where it ends up: a wave scales its items' z by 2.05 right after; a
+    // level wave then moves by -6.1, while the rainbow zone's bonus wave stays
     public static bool isInCurbZ2(Transform t) {
-        if (EnvironmentManager.zone == "rainbow") {
-            return isInCurbZ(t);
-        }
-        float z = t.parent.position.z + t.localPosition.z * 2.05f - 6.1f;
+        float z = t.parent.position.z + t.localPosition.z * 2.05f - (EnvironmentManager.zone == "rainbow" ? 0 : 6.1f);
         return z < GenerationManager.horizontalMin || z > GenerationManager.horizontalMax;
     }
 

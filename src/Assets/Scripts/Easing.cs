@@ -88,6 +88,8 @@ public class Easing {
 			return BOUNCE_OUT;
 		} else if (str == "BOUNCE_IN_OUT") {
 			return BOUNCE_IN_OUT;
+		} else if (str == "NONE") {
+			return NONE;
 		}
 
 		return LINEAR;
@@ -144,6 +146,8 @@ public class Easing {
 			return "BOUNCE_OUT";
 		} else if (i == BOUNCE_IN_OUT) {
 			return "BOUNCE_IN_OUT";
+		} else if (i == NONE) {
+			return "NONE";
 		}
 
 		return "LINEAR";

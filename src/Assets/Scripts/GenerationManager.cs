@@ -74,10 +74,10 @@ public class GenerationManager : MonoBehaviour {
         m_LevelSixWaves = new List<Object>();
         m_BonusWaves = new List<Object>();
 
-        aisles = new Aisle[slices + 1];
         if(slices == 0) {
             slices = 1;
         }
+        aisles = new Aisle[slices + 1];
 
         delay = 0.5f;
         InvokeRepeating ("Generator", delay, delay);
@@ -133,7 +133,7 @@ public class GenerationManager : MonoBehaviour {
                     GameObject roadSideObj = (GameObject)Instantiate(obstacle, new Vector3(55, 1.8f, horizontalMax + 3), Quaternion.identity);
                     roadSideObj.layer = LayerMask.NameToLayer("Scene FG");
                     
-                    obstacle.GetComponent<tk2dSprite>().SetSprite(SelectRoadsideObject());
+                    roadSideObj.GetComponent<tk2dSprite>().SetSprite(SelectRoadsideObject());
                     roadSideObj.transform.parent = roadsideObjParent.transform;
                     roadSideObj.transform.LookAt(Camera.main.transform);
                     
@@ -153,23 +153,23 @@ public class GenerationManager : MonoBehaviour {
                 switch(i)
                 {
                     case 0:
-                        parkObject.GetComponent<tk2dSprite>().SetSprite("ball");
+                        roadSideObj.GetComponent<tk2dSprite>().SetSprite("ball");
                         break;
                     case 1:
-                        parkObject.GetComponent<tk2dSprite>().SetSprite("bush2");
+                        roadSideObj.GetComponent<tk2dSprite>().SetSprite("bush2");
                         break;
                     case 2:
-                        parkObject.GetComponent<tk2dSprite>().SetSprite("bush");
+                        roadSideObj.GetComponent<tk2dSprite>().SetSprite("bush");
                         break;
                     case 3:
-                        parkObject.GetComponent<tk2dSprite>().SetSprite("poopbin");
+                        roadSideObj.GetComponent<tk2dSprite>().SetSprite("poopbin");
                         break;
                     case 4:
-                        parkObject.GetComponent<tk2dSprite>().SetSprite("sign");
+                        roadSideObj.GetComponent<tk2dSprite>().SetSprite("sign");
                         break;
                         
 					default:
-						parkObject.GetComponent<tk2dSprite>().SetSprite("ball");
+						roadSideObj.GetComponent<tk2dSprite>().SetSprite("ball");
 						break;
                 }
                 
@@ -205,7 +205,6 @@ public class GenerationManager : MonoBehaviour {
                 foreach( Transform item in rainbowSpecialObjChildren ) {
             		float locY = 0.75f;
                     float scaleFactor = 3.3f*(HudManager.gameSpeed / HudManager.gameSpeedStart);
-                    item.localPosition = new Vector3(item.localPosition.x*scaleFactor, locY, item.localPosition.z*2.05f);
             
                     if( item.gameObject.tag == "Coin" ) {
                         item.gameObject.GetComponent<BoxCollider>().size *= 2;
@@ -230,6 +229,7 @@ public class GenerationManager : MonoBehaviour {
             
                         locY = .25f;
                     }
+                    item.localPosition = new Vector3(item.localPosition.x*scaleFactor, locY, item.localPosition.z*2.05f);
                 }
             }
             
@@ -237,9 +237,9 @@ public class GenerationManager : MonoBehaviour {
             if(Random.Range(0f, 1f) > 0.7f) {
                 GameObject rainbowBgObj = (GameObject)Instantiate(rainbowObject, new Vector3(55, 3, Random.Range((float)(horizontalMin-8), (float)(horizontalMax+12))), Quaternion.identity);
             
-                rainbowObject.GetComponent<tk2dSprite>().SetSprite(Random.Range(0, 4));
+                rainbowBgObj.GetComponent<tk2dSprite>().SetSprite(Random.Range(0, 4));
                 float size = Random.Range(0.05f, 0.1f);
-                rainbowObject.GetComponent<tk2dSprite>().scale = new Vector3(size, size, size);
+                rainbowBgObj.GetComponent<tk2dSprite>().scale = new Vector3(size, size, size);
             
                 rainbowBgObj.transform.parent = roadsideObjParent.transform;
                 rainbowBgObj.transform.LookAt(Camera.main.transform);
@@ -474,6 +474,9 @@ public class GenerationManager : MonoBehaviour {
                         specialObj = (GameObject)m_LevelSixWaves[l6SIndex];
                         break;
                 }
+            }
+            if( EnvironmentManager.zone != "rainbow" )
+            {
 
                 GameObject levelWaveObj = (GameObject)Instantiate(specialObj, new Vector3(20, 1, (horizontalMax + horizontalMin)/2), Quaternion.identity);
                 levelWaveObj.transform.parent = specialObjParent.transform;

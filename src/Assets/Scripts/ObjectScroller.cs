@@ -17,6 +17,7 @@ public class ObjectScroller : MonoBehaviour {
     }
 
     void SetButtonAlpha (float val) {
+        spriteCol = this.gameObject.GetComponent<tk2dSprite>().color;
         spriteCol = new Color(spriteCol.r, spriteCol.g, spriteCol.b, val);
         
         this.gameObject.GetComponent<tk2dSprite>().color = spriteCol;
@@ -70,7 +71,7 @@ public class ObjectScroller : MonoBehaviour {
     void OnDrawGizmos() {   
         if(this.gameObject.collider != null)
         {
-            Gizmos.DrawWireCube(this.gameObject.collider.transform.position, collider.bounds.extents);
+            Gizmos.DrawWireCube(this.gameObject.collider.transform.position, collider.bounds.extents * 2);
         }
     }
 }

@@ -22,7 +22,7 @@ public class WildcardObjectGenerator : MonoBehaviour {
 		newObj.transform.parent = goodObjParent;
 
 		tk2dSprite sprite = newObj.GetComponent<tk2dSprite>();
-		int tnum = Random.Range(0, 3);
+		int tnum = Random.Range(0, 4);
 		string temp = string.Empty;
 		switch (tnum) {
 			case 0: temp = "noola"; break;
@@ -39,7 +39,7 @@ public class WildcardObjectGenerator : MonoBehaviour {
 		newObj.transform.parent = badObjParent;
 		
 		tk2dSprite sprite = newObj.GetComponent<tk2dSprite>();
-		int tnum = Random.Range(0, 3);
+		int tnum = Random.Range(0, 4);
 		string temp = string.Empty;
 		switch (tnum) {
 			case 0: temp = "councilorcowdrey"; break;

@@ -25,6 +25,7 @@ public class MusicManager : Singleton<MusicManager>
     private float m_fFadeOutTimer;
     private MusicEvents mMusicEvents;
     private EMusicState m_eState;
+    private float m_fTrackVolume = 1.0f;
 
     //--------------------------------------------------------------//
     // Private Static
@@ -112,15 +113,15 @@ public class MusicManager : Singleton<MusicManager>
                     StopMusic();
                 }
 
-                mAudioSource.volume = SoundManager.Instance.MusicVolume;
+                mAudioSource.volume = SoundManager.Instance.MusicVolume * m_fTrackVolume;
                 return;
             }
 
-            scale = m_fFadeOutTimer * m_fFadeOutDelayFactor;
+            scale = m_fFadeOutTimer / m_fFadeOutDelayFactor;
         }
 
         // Adjust volume based on user settings
-        mAudioSource.volume = SoundManager.Instance.MusicVolume * scale;
+        mAudioSource.volume = SoundManager.Instance.MusicVolume * m_fTrackVolume * scale;
     }
 
     public void PlayMusic( EMusicId eMusicId )
@@ -168,6 +169,7 @@ public class MusicManager : Singleton<MusicManager>
 
         mAudioSource.rolloffMode = AudioRolloffMode.Linear;
         mAudioSource.volume = volume * MusicVolume;
+        m_fTrackVolume = volume;
 
         mAudioSource.audio.pitch = 1.0f;
         mAudioSource.audio.Play();
@@ -186,6 +188,7 @@ public class MusicManager : Singleton<MusicManager>
                 break;
             case EMusicState.FadeToPlay:
                 m_eCachedMusicId = EMusicId.None;
+                m_eState = EMusicState.FadeOut;
                 break;
             case EMusicState.FadeOut:
                 // Do nothing
@@ -210,6 +213,7 @@ public class MusicManager : Singleton<MusicManager>
         }
 
         m_eCurrentMusicId = EMusicId.None;
+        m_eState = EMusicState.Idle;
         mAudioSource.audio.Stop();
     }
 

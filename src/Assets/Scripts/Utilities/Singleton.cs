@@ -18,8 +18,8 @@ public abstract class Singleton<T> : MonoBehaviour where T : Singleton<T>
                     if( sInstance == null )
 	               		Debug.LogError( "Problem during the creation of " + typeof( T ).ToString() );
                 }
-
-		        sInstance.Init();
+                else
+		            sInstance.Init();
                 DontDestroyOnLoad( sInstance );
 			}
 			return sInstance;
@@ -34,7 +34,7 @@ public abstract class Singleton<T> : MonoBehaviour where T : Singleton<T>
         {
             sInstance = FindObjectOfType( typeof( T ) ) as T;
 
-            if( sInstance == null )
+            if( sInstance == null || sInstance == this )
             {
                 Debug.Log( "Creating " + typeof( T ).ToString() );
                 sInstance = this as T;

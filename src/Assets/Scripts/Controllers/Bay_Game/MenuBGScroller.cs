@@ -15,7 +15,7 @@ public class MenuBGScroller : MonoBehaviour {
 		// change direction if needed
 		if (gameObject.transform.position.x <= -1400 || gameObject.transform.position.x >= 0)
 		{
-			dir *= -1;
+			dir = (gameObject.transform.position.x >= 0) ? -Mathf.Abs(dir) : Mathf.Abs(dir);
 		}
 	
 		gameObject.transform.Translate (new Vector3 (dir, 0, 0) * Time.deltaTime);
